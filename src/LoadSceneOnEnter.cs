@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.Serialization;
+
+/// <summary>
+/// Any collider entering this trigger loads the scene, whatever object it belongs to.
+/// </summary>
+public class LoadSceneOnEnter : MonoBehaviour
+{
+    [SerializeField] private string sceneName;
+
+
+    private void OnTriggerEnter(Collider other)
+    {
+        SceneManager.LoadScene(sceneName);
+    }
+}
