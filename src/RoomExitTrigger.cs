@@ -35,7 +35,7 @@ public class RoomExitTrigger : MonoBehaviour
         cam.transform.position = new Vector3(-1.6f, 2.7f, -1.1f);
         cam.transform.eulerAngles = new Vector3(18, 0, 0);
         text1.SetActive(false);
-        text1.SetActive(false);
+        text2.SetActive(false);
 
     }
 }
