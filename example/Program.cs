@@ -37,13 +37,6 @@ public static class Program
     public static void Build()
     {
         Host.Reset();
-        UIManager ui = new GameObject().AddComponent<UIManager>();
-        panel = new GameObject();
-        panel.SetActive(false);
-        textbox = new GameObject().AddComponent<TextMeshProUGUI>();
-        Host.Set(ui, "textboxHelper", textbox);
-        Host.Set(ui, "panelHelper", panel);
-
         player = Make(0, 1, 0);
         PlayerController controller = player.AddComponent<PlayerController>();
         controller.animator = player.AddComponent<Animator>();
@@ -77,6 +70,14 @@ public static class Program
         Host.Set(exit, "text1", text1);
         Host.Set(exit, "text2", text2);
         Host.Set(Trigger<LoadSceneOnEnter>(0, -4, 2), "sceneName", "Room");
+
+        // The UI updates last, after the player whose Space press opens its dialogue.
+        UIManager ui = new GameObject().AddComponent<UIManager>();
+        panel = new GameObject();
+        panel.SetActive(false);
+        textbox = new GameObject().AddComponent<TextMeshProUGUI>();
+        Host.Set(ui, "textboxHelper", textbox);
+        Host.Set(ui, "panelHelper", panel);
     }
 
     static GameObject Make(float x, float y, float z)

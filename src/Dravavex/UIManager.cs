@@ -20,6 +20,7 @@ namespace Dravavex
         private static int sentenceCounter;
         private static bool inDialogue;
         private static Queue<string> sentenceQ;
+        private static int openedFrame;
 
         // Start is called before the first frame update
         void Start()
@@ -35,9 +36,9 @@ namespace Dravavex
         // Update is called once per frame
         void Update()
         {
-            // The same Space press that opens dialogue in PlayerController is handled here on that
-            // frame too, possibly advancing immediately.
-            if (inDialogue && Input.GetKeyDown(KeyCode.Space))
+            // The Space press that opens dialogue in PlayerController is not handled here on that
+            // frame, whichever of the two updates first.
+            if (inDialogue && Input.GetKeyDown(KeyCode.Space) && Time.frameCount != openedFrame)
             {
                 if (sentenceQ.Count > 0)
                 {
@@ -61,6 +62,7 @@ namespace Dravavex
                 sentenceQ = sentences;
                 panel.SetActive(true);
                 inDialogue = true;
+                openedFrame = Time.frameCount;
                 PlayerController.canMove = false;
                 textbox.text = sentenceQ.Dequeue();
             }

@@ -42,6 +42,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => 0.1f;
+        public static int frameCount;
     }
 
     public static class Input
@@ -239,6 +240,7 @@ namespace UnityEngine
         /// <summary>Runs one frame with these keys held.</summary>
         public static void Frame(params string[] keys)
         {
+            Time.frameCount++;
             Input.before = Input.held;
             Input.held = keys;
             List<GameObject> active = objects.FindAll(o => o.activeSelf);
