@@ -102,7 +102,7 @@ namespace Dravavex
             }
             // Movement still runs with a zero vector when frozen, so deltaTime scaling stays
             // consistent.
-            controller.Move((movedir) * Time.deltaTime * playerSpeed);
+            controller.Move(movedir * Time.deltaTime * playerSpeed);
 
             if (Mathf.Abs(movedir.z) + Mathf.Abs(movedir.x) > 0.1f)
             {
@@ -149,8 +149,7 @@ namespace Dravavex
             // while keeping upright.
             transform.LookAt(Camera.main.transform.position, Vector3.up);
             transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, transform.eulerAngles.z);
-            Debug.DrawRay(transform.position,
-                new Vector3(raycastDirection.x * 1f, raycastDirection.y * 1f, raycastDirection.z * 1f), Color.green);
+            Debug.DrawRay(transform.position, raycastDirection, Color.green);
             RaycastHit hit;
             // The ray reaches 1 unit and only hits the Interactable layer.
             if (Input.GetKeyDown(KeyCode.Space) &&
