@@ -1,5 +1,5 @@
 // A plain stand-in for the Unity engine, not a rebuild: only the members that src/ and the example
-// call, under Unity's names, with the little behaviour the jobs need. Host is the host's part: the
+// call, under Unity's names, with the little behaviour the scripts need. Host is the host's part: the
 // scene's objects and the frame loop.
 using System.Collections.Generic;
 using System.Reflection;

@@ -7,10 +7,10 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each job of the example's scene, played frame by frame as the example plays it.</summary>
-public class JobTests
+/// <summary>Each script of the example's scene, played frame by frame as the example plays it.</summary>
+public class ScriptTests
 {
-    public JobTests()
+    public ScriptTests()
     {
         PlayerController.canMove = true;
         PlayerController.tranformationIndex = 0;
