@@ -264,10 +264,15 @@ namespace UnityEngine
             foreach (GameObject o in active)
             {
                 CharacterController mover = o.GetComponent<CharacterController>();
+                if (mover == null)
+                {
+                    continue;
+                }
+
                 foreach (GameObject t in active)
                 {
                     BoxCollider box = t.GetComponent<BoxCollider>();
-                    if (mover == null || box == null || !box.isTrigger)
+                    if (box == null || !box.isTrigger)
                     {
                         continue;
                     }
@@ -288,8 +293,13 @@ namespace UnityEngine
         {
             foreach (Component c in o.GetComponents())
             {
+                if (!(c is MonoBehaviour) || (only != null && c != only))
+                {
+                    continue;
+                }
+
                 MethodInfo method = c.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (c is MonoBehaviour && (only == null || c == only) && method != null)
+                if (method != null)
                 {
                     method.Invoke(c, method.GetParameters().Length == 0 ? null : new[] { argument });
                 }
